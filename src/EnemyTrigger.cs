@@ -246,8 +246,7 @@ public class EnemyTrigger : MonoBehaviour
         else
         {
             enemy.XSpeed = Mathf.Abs(enemy.XSpeed);
-            // This flips the trigger's own scale, not the spawned enemy's.
-            transform.localScale = new Vector3(-transform.localScale.x, transform.localScale.y);
+            enemy.transform.localScale = new Vector3(-enemy.transform.localScale.x, enemy.transform.localScale.y);
         }
         // Parented to the current level object so it is destroyed along with the level.
         enemy.transform.SetParent(GameController.Instance.currentLevelObj.transform);

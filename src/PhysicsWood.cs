@@ -38,13 +38,13 @@ public class PhysicsWood : MonoBehaviour
                 {
                     // Jumps to -targetPosY, so a loop only works if that point lies on the far
                     // side from targetPosY.
-                    transform.position = new Vector3(transform.position.x, -targetPosY, transform.position.z);
+                    rigid.MovePosition(new Vector3(transform.position.x, -targetPosY, transform.position.z));
                 }
                 break;
             case Direction.下:
                 if (transform.position.y < targetPosY)
                 {
-                    transform.position = new Vector3(transform.position.x, -targetPosY, transform.position.z);
+                    rigid.MovePosition(new Vector3(transform.position.x, -targetPosY, transform.position.z));
                 }
                 break;
             default:

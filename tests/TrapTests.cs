@@ -41,7 +41,7 @@ public class TrapTests : GameTest
     [Theory]
     [InlineData(0, -2, 1)]
     [InlineData(20, 2, -1)]
-    public void SpawnedEnemyHeadsForThePlayerInsideTheLevel(float playerX, float xSpeed, float trapScaleX)
+    public void SpawnedEnemyHeadsForThePlayerInsideTheLevel(float playerX, float xSpeed, float enemyScaleX)
     {
         Move(playerX, 0);
         Touch("EnemyTrap");
@@ -50,7 +50,7 @@ public class TrapTests : GameTest
         At(15, 4, enemy.transform.position);
         Assert.Equal(xSpeed, enemy.XSpeed);
         At(xSpeed, 0, enemy.rigid.velocity);
-        Assert.Equal(trapScaleX, Find("EnemyTrap").transform.localScale.x);
+        Assert.Equal(enemyScaleX, enemy.transform.localScale.x);
         Assert.Same(GameController.Instance.currentLevelObj.transform, enemy.transform.parent);
     }
 
