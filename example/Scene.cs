@@ -31,8 +31,8 @@ public static class Scene
         player.rigid = playerObj.AddComponent<Rigidbody2D>();
         player.playerCollider = playerObj.AddComponent<Collider2D>();
         player.playerRenderer = playerObj.AddComponent<SpriteRenderer>();
-        player.palyerMng = playerObj.AddComponent<PlayerManager>();
-        player.palyerMng.textMesh = Make("PlayerText", playerObj.transform).AddComponent<TextMesh>();
+        player.playerMng = playerObj.AddComponent<PlayerManager>();
+        player.playerMng.textMesh = Make("PlayerText", playerObj.transform).AddComponent<TextMesh>();
 
         GameObject audioObj = Root("Audio");
         RioAudioManager audio = audioObj.AddComponent<RioAudioManager>();

@@ -11,7 +11,7 @@ public class Player : MonoBehaviour
     public Rigidbody2D rigid;
     public SpriteRenderer playerRenderer;
     public Collider2D playerCollider;
-    public PlayerManager palyerMng;
+    public PlayerManager playerMng;
     public bool isControl = true;
     /// <summary>
     /// While set, FixedUpdate holds the velocity at outForceRigidSpeed (the green board's push).
